@@ -319,7 +319,7 @@ public class Weapons : MonoBehaviour
 				break;
 			}
 		}
-		DrawWeapon (Global.WEAPON_FACEHUGGER);
+		ChangeWeapon (Global.WEAPON_FACEHUGGER);
 	}
 
 	bool WeaponContains(int weap)

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class WaterTap : MonoBehaviour {
+
+	public GameObject waterJet;
+
+	public void WaterJetState(){
+		waterJet.SetActive (!waterJet.activeSelf);
+	}
+}
