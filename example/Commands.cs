@@ -59,11 +59,12 @@ public static class Commands
 
 	static bool Under(Transform t, Transform parent) => t != null && (t == parent || Under(t.parent, parent));
 
-	// The nearest object named or tagged so, outside the player.
-	static GameObject Find(string name, bool activeOnly)
+	// The nearest object named or tagged so; one to walk to is active, outside the player and
+	// not a text or an image of the screen.
+	static GameObject Find(string name, bool toWalk)
 	{
 		var player = GameObject.FindGameObjectWithTag("Player")?.transform;
-		var found = Engine.Scene.Where(g => (g.activeInHierarchy || !activeOnly) && !Under(g.transform, player)
+		var found = Engine.Scene.Where(g => (!toWalk || g.activeInHierarchy && !Under(g.transform, player) && !g.GetComponent<Text>() && !g.GetComponent<Image>())
 				&& (g.name == name || g.name == name + "(Clone)" || g.tag == name))
 			.OrderBy(g => player == null ? 0 : Vector3.Distance(g.transform.position, player.position)).FirstOrDefault();
 		return found ?? throw new ArgumentException("nothing here is named or tagged " + name);

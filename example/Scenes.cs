@@ -312,7 +312,7 @@ public static class Scenes
 		hand.damage = damage;
 		hand.slap = new AudioClip(name + "Hit");
 		hand.attack = new AudioClip(name + "Swing");
-		Clip(g, "Slap", "isSlap", 0.4f, "PlayAttack", "PlaySlap");
+		Clip(g, "Slap", "isSlap", 0.2f, "PlayAttack", "PlaySlap");
 		return g;
 	}
 

@@ -394,7 +394,7 @@ namespace UnityEngine
 				if (pair.Key is Component from && !(from is Transform))
 					for (Type t = from.GetType(); t != typeof(Object); t = t.BaseType)
 						foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-							if (!f.IsNotSerialized && (f.IsPublic || t.Assembly == typeof(Object).Assembly))
+							if (!f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || t.Assembly == typeof(Object).Assembly))
 								f.SetValue(pair.Value, Map(f.GetValue(from), map));
 			return copy;
 		}
