@@ -40,14 +40,16 @@ public sealed class Game : IDisposable
 	public static string Text(string name) => Get<Text>(name).text;
 	public static PlayerParams Player => Get<PlayerParams>("Scripts");
 
-	// A person of the given type, spawned by the town's spawner and standing for a moment.
+	// The only person in town, of the given type, spawned by the town's spawner; it stands
+	// for its first moment.
 	public People Person(int type)
 	{
 		var spawner = Get<PeopleSpawner>("Scripts");
 		spawner.maxPeople = 0;
+		foreach (var other in GameObject.FindGameObjectsWithTag("People")) UnityEngine.Object.Destroy(other);
 		spawner.SpawnPeople(type, 50);
-		Do("wait 0.1");
-		return Engine.Scene.Select(g => g.GetComponent<People>()).Last(p => p != null);
+		Do("wait 0.02");
+		return GameObject.FindGameObjectWithTag("People").GetComponent<People>();
 	}
 
 	public void Dispose()
