@@ -202,7 +202,9 @@ public class WorldTests
 	{
 		using var game = new Game();
 		var person = game.Person(1);
-		person.HitMe(1, false, true, null);
+		Find("Car").transform.position = person.transform.position;
+		game.Do("wait 0.02");
+		Find("Car").transform.position = new Vector3(-100, 1, 10);
 		Assert.True(person.GetComponent<RagdollHelper>().ragdolled);
 		Assert.False(person.GetComponent<Animator>().enabled);
 		game.Do("wait 1.5");
