@@ -36,7 +36,10 @@ public static class Commands
 					break;
 				case "go": Go(w[1]); break;
 				case "button":
-					GameObject.FindGameObjectWithTag("Scripts").SendMessage(w[1], w.Length > 2 ? w[2] : null);
+					var scripts = GameObject.FindGameObjectWithTag("Scripts");
+					if (!scripts.GetComponentsInChildren<MonoBehaviour>().Any(b => b.GetType().GetMethod(w[1]) != null))
+						return "no button here calls " + w[1];
+					scripts.SendMessage(w[1], w.Length > 2 ? w[2] : null);
 					Engine.Frame();
 					break;
 				case "slider":
