@@ -288,7 +288,8 @@ public static class Scenes
 		floppy.AddComponent<FloppyDisk>();
 		Box(floppy, 0.3f, 0.3f, 0.05f);
 
-		var car = Obj("Car", null, -100, 1, 10, "Car");
+		// The car is parked at a people's node: people who walk into it are knocked down.
+		var car = Obj("Car", null, 70, 0.5f, 0, "Car");
 		Box(car, 3, 1.5f, 2, true);
 		car.AddComponent<Rigidbody>().isKinematic = true;
 		var carDoor = Obj("CarDoor", car, 0, 0, -1.2f, "DoorTrigger");

@@ -204,7 +204,7 @@ public class WorldTests
 		var person = game.Person(1);
 		Find("Car").transform.position = person.transform.position;
 		game.Do("wait 0.02");
-		Find("Car").transform.position = new Vector3(-100, 1, 10);
+		Find("Car").transform.position = new Vector3(70, 0.5f, 0);
 		Assert.True(person.GetComponent<RagdollHelper>().ragdolled);
 		Assert.False(person.GetComponent<Animator>().enabled);
 		game.Do("wait 1.5");
