@@ -13,16 +13,13 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public Vector3 center;
 		public Vector3 size = new Vector3(1, 1, 1);
-
-		internal Vector3 WorldCenter => transform.position + transform.rotation * center;
 
 		// Distance along a ray to this box grown by pad; negative when the box holds the origin,
 		// NaN when the ray misses.
 		internal float Cast(Vector3 origin, Vector3 direction, float pad, out Vector3 normal)
 		{
-			Vector3 c = WorldCenter;
+			Vector3 c = transform.position;
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
 			normal = -direction;
 			for (int i = 0; i < 3; i++)
@@ -48,7 +45,7 @@ namespace UnityEngine
 
 		internal bool Overlaps(Collider other)
 		{
-			Vector3 a = WorldCenter, b = other.WorldCenter;
+			Vector3 a = transform.position, b = other.transform.position;
 			for (int i = 0; i < 3; i++)
 				if (Math.Abs(a[i] - b[i]) >= (size[i] + other.size[i]) / 2) return false;
 			return true;

@@ -169,13 +169,11 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Shader shader;
 		public Texture mainTexture;
 		readonly Dictionary<int, float> floats = new Dictionary<int, float>();
 
 		public Material(Shader shader)
 		{
-			this.shader = shader;
 			name = shader ? shader.name : "";
 		}
 
