@@ -17,6 +17,7 @@ public class Global : MonoBehaviour {
 	public const int WEAPON_TOYPISTOL = 10;
 	public const int WEAPON_SPIT = 11;
 	public const int WEAPON_CHICKEN = 12;
+
 	// Use this for initialization
 	void Start () {
 		
