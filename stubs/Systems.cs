@@ -9,9 +9,9 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum KeyCode { A, D, E, O, R, S, W, Z, Escape, LeftShift, UpArrow, DownArrow, Mouse0, Mouse1 }
-	public enum CursorLockMode { None, Locked, Confined }
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum CursorLockMode { None, Locked }
+	public enum FilterMode { Point }
+	public enum ScaleMode { StretchToFill }
 	public enum HideFlags { None = 0, DontSave = 52 }
 
 	public class PropertyAttribute : Attribute { }
@@ -328,7 +328,7 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Rendering
 {
-	public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+	public enum ShadowCastingMode { Off, On }
 }
 
 namespace UnityEngine.AI
