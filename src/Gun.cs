@@ -38,6 +38,11 @@ public class Gun : MonoBehaviour {
 		gameScripts = GameObject.FindGameObjectWithTag ("Scripts");
 	}
 
+	// Deactivating the gun stops ShotDelay's coroutine before it sets weapMode back.
+	void OnEnable () {
+		weapMode = 0;
+	}
+
 	void FixedUpdate () {
 
 		if (gameScripts.GetComponent<Weapons> ().IsInfinity () == false) {

@@ -287,24 +287,36 @@ public class Weapons : MonoBehaviour
 				handsAK.SetActive(true);
 				handsAK.GetComponent<Gun>().ammoNow = handsAK.GetComponent<Gun> ().ammoNowMax;
 				handsAK.GetComponent<Gun>().ammoAll = handsAK.GetComponent<Gun> ().ammoAllMax;
-				handsAK.SetActive(false);
+				if (allWeapons[currWeapon] != weap)
+				{
+					handsAK.SetActive(false);
+				}
 				break;
 			case Global.WEAPON_SHOTGUN:
 				handsShotgun.SetActive(true);
 				handsShotgun.GetComponent<Gun>().ammoNow = handsShotgun.GetComponent<Gun> ().ammoNowMax;
 				handsShotgun.GetComponent<Gun>().ammoAll = handsShotgun.GetComponent<Gun> ().ammoAllMax;
-				handsShotgun.SetActive(false);
+				if (allWeapons[currWeapon] != weap)
+				{
+					handsShotgun.SetActive(false);
+				}
 				break;
 			case Global.WEAPON_PISTOL:
 				handsPistol.SetActive(true);
 				handsPistol.GetComponent<Gun>().ammoNow = handsPistol.GetComponent<Gun> ().ammoNowMax;
 				handsPistol.GetComponent<Gun>().ammoAll = handsPistol.GetComponent<Gun> ().ammoAllMax;
-				handsPistol.SetActive(false);
+				if (allWeapons[currWeapon] != weap)
+				{
+					handsPistol.SetActive(false);
+				}
 				break;
 			case Global.WEAPON_GRENADE:
 				handsGrenade.SetActive(true);
 				handsGrenade.GetComponent<HandsBall>().ballCount ++;
-				handsGrenade.SetActive(false);
+				if (allWeapons[currWeapon] != weap)
+				{
+					handsGrenade.SetActive(false);
+				}
 				break;
 		}
 	}

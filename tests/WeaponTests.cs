@@ -223,6 +223,18 @@ public class WeaponTests
 	}
 
 	[Fact]
+	public void AGunBoughtAgainWhileHeldOrSwitchedAwayMidShotFiresAtOnce()
+	{
+		using var game = new Game();
+		Arm(game, "PistolForSale");
+		Pistol.ammoNow = 0;
+		game.Do("go PistolForSale", "press E", "press Mouse0", "wait 0.2");
+		Assert.Equal(11, Pistol.ammoNow);
+		game.Do("press Mouse0", "scroll 1", "scroll -1", "wait 0.2", "press Mouse0");
+		Assert.Equal(9, Pistol.ammoNow);
+	}
+
+	[Fact]
 	public void PickingUpMoneyAddsTwoToNineteen()
 	{
 		using var game = new Game();
