@@ -85,6 +85,7 @@ public class Gun : MonoBehaviour {
                 gunRay = new Ray(mainCamera.transform.position, mainCamera.transform.TransformDirection(Vector3.forward) * 100);
                 RaycastHit[] gunHit;
                 gunHit = Physics.RaycastAll(gunRay, 100);
+                System.Array.Sort(gunHit, (a, b) => a.distance.CompareTo(b.distance));
                 foreach (var hit in gunHit)
                 {
                     if (hit.transform.GetComponent<HitBox>())
@@ -122,6 +123,12 @@ public class Gun : MonoBehaviour {
                     if(hit.transform.GetComponent<Rigidbody>())
                     {
                         hit.transform.GetComponent<Rigidbody>().AddForce(gunRay.direction * 2000);
+                    }
+
+                    // The shot goes through people and glass; anything else solid stops it.
+                    if (!hit.collider.isTrigger && !hit.transform.GetComponent<HitBox>() && hit.collider.tag != "People" && hit.collider.tag != "GlassPiece")
+                    {
+                        break;
                     }
                 }
                 StartCoroutine(ShotDelay());

@@ -66,7 +66,7 @@ public class Microwave : MonoBehaviour {
 				seconds += 10;
 
 			if (seconds >= 60) {
-				seconds = 0;
+				seconds -= 60;
 				minutes++;
 			}
 

@@ -58,7 +58,7 @@ public class People : MonoBehaviour {
 		}
 
 		foreach (Rigidbody child in phChild) {
-			child.isKinematic = false;
+			child.isKinematic = true;
 		}
 
 		startPos = gameObject.transform.position;

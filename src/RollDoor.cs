@@ -9,7 +9,7 @@ public class RollDoor : MonoBehaviour {
 
 	void Start () {
 		startPos = transform.localPosition;
-		endPos = startPos+(transform.up*zOffset);
+		endPos = startPos+(transform.localRotation*Vector3.up*zOffset);
 
 	}
 

@@ -52,6 +52,11 @@ public class WeaponTests
 		Assert.Contains(game.Sounds, s => s.StartsWith("Scream"));
 		Assert.Contains(Engine.Scene, g => g.name == "Blood(Clone)");
 		Assert.Equal(20, Get<TestRecoil>("Scripts").recoilAccel);
+		int blood = Engine.Scene.Count(g => g.name == "Blood(Clone)");
+		game.Do("wait 0.2", "go Body");
+		Find("Door").transform.position = Find("Body").transform.position - Vector3.forward * 0.75f;
+		game.Do("press Mouse0");
+		Assert.Equal(blood, Engine.Scene.Count(g => g.name == "Blood(Clone)"));
 	}
 
 	[Fact]

@@ -202,6 +202,7 @@ public class WorldTests
 	{
 		using var game = new Game();
 		var person = game.Person(1);
+		Assert.True(person.peopleBody.GetComponent<Rigidbody>().isKinematic);
 		Find("Car").transform.position = person.transform.position;
 		game.Do("wait 0.02");
 		Find("Car").transform.position = new Vector3(70, 0.5f, 0);
