@@ -25,49 +25,49 @@ public class GunTrader : MonoBehaviour {
 	public void BuyWeapon(int weap)
 	{
 		switch (weap) {
-		case 2:
+		case Global.WEAPON_REVOLVER:
 			if (gameScripts.GetComponent<PlayerParams> ().playerMoney >= costRevolver) {
 				gameScripts.GetComponent<Weapons> ().AddWeapon (weap);
 				gameScripts.GetComponent<PlayerParams> ().playerMoney -= costRevolver;
 			}
 			break;
-		case 3:
+		case Global.WEAPON_AK:
 			if (gameScripts.GetComponent<PlayerParams> ().playerMoney >= costAK) {
 				gameScripts.GetComponent<Weapons> ().AddWeapon (weap);
 				gameScripts.GetComponent<PlayerParams> ().playerMoney -= costAK;
 			}
 			break;
-		case 4:
+		case Global.WEAPON_SHOTGUN:
 			if (gameScripts.GetComponent<PlayerParams> ().playerMoney >= costShotgun) {
 				gameScripts.GetComponent<Weapons> ().AddWeapon (weap);
 				gameScripts.GetComponent<PlayerParams> ().playerMoney -= costShotgun;
 			}
 			break;
-		case 5:
+		case Global.WEAPON_KNIFE:
 			if (gameScripts.GetComponent<PlayerParams> ().playerMoney >= costKnife) {
 				gameScripts.GetComponent<Weapons> ().AddWeapon (weap);
 				gameScripts.GetComponent<PlayerParams> ().playerMoney -= costKnife;
 			}
 			break;
-		case 6:
+		case Global.WEAPON_PISTOL:
 			if (gameScripts.GetComponent<PlayerParams> ().playerMoney >= costPistol) {
 				gameScripts.GetComponent<Weapons> ().AddWeapon (weap);
 				gameScripts.GetComponent<PlayerParams> ().playerMoney -= costPistol;
 			}
 			break;
-		case 7:
+		case Global.WEAPON_GRENADE:
 			if (gameScripts.GetComponent<PlayerParams> ().playerMoney >= costGrenade) {
 				gameScripts.GetComponent<Weapons> ().AddWeapon (weap);
 				gameScripts.GetComponent<PlayerParams> ().playerMoney -= costGrenade;
 			}
 			break;
-		case 9:
+		case Global.WEAPON_BOTTLE:
 			if (gameScripts.GetComponent<PlayerParams> ().playerMoney >= costBottle) {
 				gameScripts.GetComponent<Weapons> ().AddWeapon (weap);
 				gameScripts.GetComponent<PlayerParams> ().playerMoney -= costBottle;
 			}
 			break;
-		case 10:
+		case Global.WEAPON_TOYPISTOL:
 			if (gameScripts.GetComponent<PlayerParams> ().playerMoney >= costToyPistol) {
 				gameScripts.GetComponent<Weapons> ().AddWeapon (weap);
 				gameScripts.GetComponent<PlayerParams> ().playerMoney -= costToyPistol;

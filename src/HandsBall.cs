@@ -56,6 +56,6 @@ public class HandsBall : MonoBehaviour {
 		GetComponent<Animator> ().Rebind ();
 		GetComponent<Animator> ().SetTrigger ("Reset");
 		yield return null;
-		gameScripts.GetComponent<Weapons> ().RemoveWeapon (7);
+		gameScripts.GetComponent<Weapons> ().RemoveWeapon (Global.WEAPON_GRENADE);
 	}
 }

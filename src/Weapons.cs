@@ -142,7 +142,7 @@ public class Weapons : MonoBehaviour
 		if (!gameObject.GetComponent<Pause> ().isPause)
 		{
 			//Проверяем сундук
-			if (Input.GetKeyDown (KeyCode.Mouse1) && CurrWeaponNum() == 0 && !isFunTimer)
+			if (Input.GetKeyDown (KeyCode.Mouse1) && CurrWeaponNum() == Global.WEAPON_FACEHUGGER && !isFunTimer)
 			{
 				isFunTimer = true;
 
