@@ -106,8 +106,6 @@ public class Gun : MonoBehaviour {
                         {
                             grp.isKinematic = false;
                         }
-                        var gmc = hit.collider.gameObject.transform.parent.GetComponentsInChildren<MeshCollider>();
-                        var gt = hit.collider.gameObject.transform.parent.GetComponentsInChildren<Transform>();
                         if (hit.collider.gameObject.transform.parent.transform.parent.GetComponent<Renderer>())
                         {
                             hit.collider.gameObject.transform.parent.transform.parent.GetComponent<Renderer>().enabled = false;

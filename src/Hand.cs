@@ -35,7 +35,6 @@ public class Hand : MonoBehaviour {
 	public void PeopleHit()
 	{
 		RaycastHit slapHit;
-		Ray ray = new Ray (mainCamera.transform.position, mainCamera.transform.TransformDirection (Vector3.forward) * 2);
 		if (Physics.SphereCast (mainCamera.transform.position, 0.5f, mainCamera.transform.TransformDirection (Vector3.forward) * 2, 
 			out slapHit, 2)) {
 			if (slapHit.transform.GetComponent<HitBox> ()) {

@@ -12,7 +12,6 @@ public class Pause : MonoBehaviour {
 		player = GameObject.FindGameObjectWithTag("Player");
 
 		Time.timeScale = 1;
-		Time.timeScale = 1;
 
 		if (Application.loadedLevelName != "MainMenu") {
 			Cursor.lockState = CursorLockMode.Locked;
