@@ -324,8 +324,8 @@ public class People : MonoBehaviour {
 				anim.SetBool("isHit", false);
 				anim.SetBool("isRun", false);
 
-				RagdollHelper ragTrigger = GetComponent<RagdollHelper>();
-				ragTrigger.ragdolled = true;
+				RagdollHelper ragdollHelper = GetComponent<RagdollHelper>();
+				ragdollHelper.ragdolled = true;
 
 				PhysOn();
 
@@ -464,8 +464,8 @@ public class People : MonoBehaviour {
 
 		if (!isDead && !isCanStand) {
 
-			RagdollHelper ragTrigger = GetComponent<RagdollHelper>();
-			ragTrigger.ragdolled = false;
+			RagdollHelper ragdollHelper = GetComponent<RagdollHelper>();
+			ragdollHelper.ragdolled = false;
 			PhysOff();
 
 		}

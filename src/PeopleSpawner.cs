@@ -25,12 +25,12 @@ public class PeopleSpawner : MonoBehaviour {
 
 		if (!isSpawnTimer) {
 			isSpawnTimer = true;
-			GameObject[] hmMap = GameObject.FindGameObjectsWithTag("People");
-			if (hmMap.Length < maxPeople) {
+			GameObject[] allPeoples = GameObject.FindGameObjectsWithTag("People");
+			if (allPeoples.Length < maxPeople) {
 				SpawnPeople(UnityEngine.Random.Range(1, 3), 50);
 			}
 			StartCoroutine(SpawnTimer());
-			Debug.Log(hmMap.Length);
+			Debug.Log(allPeoples.Length);
 		}
 
 	}

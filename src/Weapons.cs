@@ -380,12 +380,12 @@ public class Weapons : MonoBehaviour
 
     public int[] GetMyWeapons()
 	{
-		int[] d = new int[allWeapons.Count];
+		int[] myWeapons = new int[allWeapons.Count];
 		for (int a = 0; a < allWeapons.Count; a++)
 		{
-			d[a] = allWeapons[a];
+			myWeapons[a] = allWeapons[a];
 		}
-		return d;
+		return myWeapons;
 	}
 
 	public int GetAmmoNow(int weap)
